@@ -1,0 +1,36 @@
+#pragma warning disable 1591
+
+namespace BrameRo.Droid
+{
+    public partial class Resource
+    {
+        public partial class Style
+        {
+            
+            static Style()
+            {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Style()
+            {
+            }
+        }
+        
+        public partial class Xml
+        {
+            
+            // aapt resource value: 0x7f080000
+            public const int xamarin_essentials_fileprovider_file_paths = 2131230720;
+            
+            static Xml()
+            {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Xml()
+            {
+            }
+        }
+    }
+}
