@@ -9,7 +9,7 @@ namespace BrameRo
     public static class Globals
     {
         //server info
-        public static string BaseServerURI = "https://karaoke-server.example:443/";
+        public static string BaseServerURI = Environment.GetEnvironmentVariable("BRAMERO_SERVER_URI") ?? "https://karaoke-server.example:443/";
 
         //Song Lists
         public static List<OnlineSong> SongList = new List<OnlineSong>();
@@ -20,14 +20,15 @@ namespace BrameRo
         /// <summary>
         /// Hosted databases are fetched from this storage container address.
         /// </summary>
-        public static string DefaultBlobContainerURI = "https://songstorage.example/hostdbs/";
+        public static string DefaultBlobContainerURI = Environment.GetEnvironmentVariable("BRAMERO_BLOB_URI") ?? "https://songstorage.example/hostdbs/";
 
         //file names
         public static string RemoteDBFilePath = "";
         /// <summary>
-        /// Settings are stored under a "evnenia" folder in the user's documents directory.
+        /// Settings are stored under a "evnenia" folder in the user's documents directory, which is
+        /// created when it is missing, so the folder never falls back to the working directory.
         /// </summary>
-        public static string DefaultSaveDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "evnenia");
+        public static string DefaultSaveDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments, Environment.SpecialFolderOption.Create), "evnenia");
         public static string DefaultSongDbName = "";
         public static string DefaultSongDbPath = "";
         public static string LocalDbJSONPath = "";

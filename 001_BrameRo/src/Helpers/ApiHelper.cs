@@ -20,6 +20,11 @@ namespace BrameRo.Helpers
             {
                 return false;
             }
+            // The save folder must exist before the settings file is written into it.
+            if (!Directory.Exists(Globals.DefaultSaveDirectory))
+            {
+                Directory.CreateDirectory(Globals.DefaultSaveDirectory);
+            }
             // The settings file is rewritten only when the host changes.
             if (Globals.CustomUserSettings.HostIdentifier != hostIdentifier)
             {
@@ -28,10 +33,6 @@ namespace BrameRo.Helpers
             }
             // Must run after HostIdentifier is set, because every path it builds comes from it.
             GlobalsHelper.SetGlobals();
-            if (!Directory.Exists(Globals.DefaultSaveDirectory))
-            {
-                Directory.CreateDirectory(Globals.DefaultSaveDirectory);
-            }
             bool localFileExists = CheckLocalFileExists();
             // Only full internet access counts as online; limited or captive portal access is
             // treated as offline.
