@@ -3,8 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using Android.App;
+using BrameRo.Droid;
 using BrameRo.Models;
-using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Xunit;
 
@@ -79,13 +80,13 @@ namespace BrameRo.Tests
             SongServer.SongServer.Publish(ServerFolder, code, list);
         }
 
-        // Starts the app as the Android head does, with the settings read from the save folder.
+        // Starts the app as Android starts the head's main activity, with the settings read from the
+        // save folder.
         protected string StartApp()
         {
             Globals.CustomUserSettings = new CustomUserSettings();
             output.GetStringBuilder().Clear();
-            Forms.Init(null, null);
-            Screen = new TextScreen(new App());
+            Screen = Launcher.Launch(typeof(MainActivity).Assembly).Screen;
             return output.ToString();
         }
 

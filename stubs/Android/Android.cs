@@ -53,10 +53,15 @@ namespace Android.App
     {
         public static void Start(Assembly head)
         {
+            Launch(head).Screen.Run(Console.In);
+        }
+
+        public static FormsAppCompatActivity Launch(Assembly head)
+        {
             Type main = head.GetTypes().Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
             var activity = (FormsAppCompatActivity)Activator.CreateInstance(main);
             typeof(Activity).GetMethod("OnCreate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(activity, new object[] { null });
-            activity.Screen.Run(Console.In);
+            return activity;
         }
     }
 }

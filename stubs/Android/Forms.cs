@@ -20,7 +20,6 @@ namespace Xamarin.Forms
         {
             UiThread = new UiThread();
             Device.PlatformServices = new AndroidPlatformServices();
-            Device.SetIdiom(TargetIdiom.Phone);
             DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();
             SynchronizationContext.SetSynchronizationContext(UiThread);
         }
@@ -61,7 +60,6 @@ namespace Xamarin.Forms
         public override void Post(SendOrPostCallback d, object state) => queue.Add((d, state));
         public override void OperationStarted() => Interlocked.Increment(ref operations);
         public override void OperationCompleted() => Interlocked.Decrement(ref operations);
-        public override SynchronizationContext CreateCopy() => this;
 
         // Runs the input, then the work it posts, until each handler it started has finished or
         // waits on the user.
