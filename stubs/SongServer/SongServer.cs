@@ -89,6 +89,7 @@ namespace SongServer
         void Answer(HttpListenerRequest request, HttpListenerResponse response)
         {
             string path = request.Url.AbsolutePath;
+            string file = path.StartsWith("/hostdbs/") ? Path.Combine(folder, path.Substring("/hostdbs/".Length)) : null;
             if (request.HttpMethod == "POST" && path == "/api/ShowCustomer/PostSongRequest")
             {
                 ShowRequestModel songRequest = null;
@@ -109,11 +110,11 @@ namespace SongServer
                     response.StatusCode = 400;
                 }
             }
-            else if (request.HttpMethod == "GET" && path.StartsWith("/hostdbs/") && File.Exists(Path.Combine(folder, path.Substring("/hostdbs/".Length))))
+            else if (request.HttpMethod == "GET" && File.Exists(file))
             {
-                byte[] file = File.ReadAllBytes(Path.Combine(folder, path.Substring("/hostdbs/".Length)));
-                response.ContentLength64 = file.Length;
-                response.OutputStream.Write(file, 0, file.Length);
+                byte[] content = File.ReadAllBytes(file);
+                response.ContentLength64 = content.Length;
+                response.OutputStream.Write(content, 0, content.Length);
             }
             else
             {
