@@ -51,6 +51,29 @@ namespace BrameRo.Tests
         }
 
         [Fact]
+        public void MissingOrCutLocalCopy_IsDownloadedAgain()
+        {
+            EnterShow();
+            File.Delete(Globals.DefaultSongDbPath);
+            StartApp();
+            Do("tap BtnEnterShow");
+            Assert.Equal(Songs.Length, Globals.SongList.Count);
+
+            Publish("pub", "Blondie|Call Me");
+            string db = Path.Combine(ServerFolder, "pub", "pub.db");
+            byte[] whole = File.ReadAllBytes(db);
+            File.WriteAllBytes(db, whole.Take(whole.Length / 2).ToArray());
+            StartApp();
+            Assert.Contains("toast (error): Check your connection or try a different ShowCode", Do("tap BtnEnterShow"));
+            Assert.IsType<MainPage>(Screen.CurrentPage);
+
+            File.WriteAllBytes(db, whole);
+            StartApp();
+            Do("tap BtnEnterShow");
+            Assert.Equal("Call Me", Globals.SongList.Single().Title);
+        }
+
+        [Fact]
         public void ShowCode_IsThereAfterRestart()
         {
             Publish("pub", Songs);

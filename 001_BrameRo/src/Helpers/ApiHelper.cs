@@ -66,16 +66,21 @@ namespace BrameRo.Helpers
                 if (startWithLocalFile || isOnline && whichDBIsNewer == "local")
                 {   // Deserialize songs from the local database
                     Globals.SongList = ProtobufHelpers.ReadSerializedFile<System.Collections.Generic.List<BrameRo.Models.OnlineSong>>(Globals.DefaultSongDbPath);
-                    return true;
+                    // A corrupt or unreadable local database gives a null song list.
+                    return Globals.SongList != null;
                 }
                 else if (whichDBIsNewer == "remote")
                 {
                     if (remoteFileExist)
                     {
-                        // DownloadDBAsync's result is ignored, so this returns true even when the
-                        // download fails.
-                        await DownloadDBAsync(hostIdentifier);
-                        return true;
+                        // A failed download also drops the local JSON, which already holds the
+                        // remote date, so the next try downloads again.
+                        if (await DownloadDBAsync(hostIdentifier))
+                        {
+                            return true;
+                        }
+                        File.Delete(Globals.LocalDbJSONPath);
+                        return false;
                     }
                     else
                     {
@@ -105,10 +110,12 @@ namespace BrameRo.Helpers
             Globals.CustomUserSettings.HostIdentifier = hostIdentifier;
             try
             {
-                System.Net.WebClient client = new System.Net.WebClient();
-                await client.DownloadFileTaskAsync(Globals.RemoteDBFilePath, Globals.DefaultSongDbPath);
+                using (System.Net.WebClient client = new System.Net.WebClient())
+                {
+                    await client.DownloadFileTaskAsync(Globals.RemoteDBFilePath, Globals.DefaultSongDbPath);
+                }
                 Globals.SongList = ProtobufHelpers.ReadSerializedFile<System.Collections.Generic.List<BrameRo.Models.OnlineSong>>(Globals.DefaultSongDbPath);
-                return true;
+                return Globals.SongList != null;
             }
             catch
             {
@@ -157,9 +164,9 @@ namespace BrameRo.Helpers
         {
             string localDBJSONPath = Globals.LocalDbJSONPath;
             DateTime remoteUploadDate = JSONHelper.ReadRemoteJSON().UploadDate;
-            // With no local JSON the remote date is saved first, and the remote database is then
-            // treated as newer.
-            if (!File.Exists(localDBJSONPath))
+            // With no local JSON or no local database the remote date is saved first, and the
+            // remote database is then treated as newer.
+            if (!File.Exists(localDBJSONPath) || !CheckLocalFileExists())
             {
                 JSONHelper.WriteNewJSON(remoteUploadDate);
                 return "remote";

@@ -20,8 +20,10 @@ namespace BrameRo.Helpers
             try
             {
                 Uri dbJSONURI = new Uri(Path.ChangeExtension(Globals.RemoteDBFilePath, ".json"));
-                System.Net.WebClient client = new System.Net.WebClient();
-                client.DownloadFile(dbJSONURI, tempFilePath);
+                using (System.Net.WebClient client = new System.Net.WebClient())
+                {
+                    client.DownloadFile(dbJSONURI, tempFilePath);
+                }
                 remoteDBInfo = JsonConvert.DeserializeObject<DBInfo>(File.ReadAllText(tempFilePath));
             }
             catch (Exception err)
@@ -52,7 +54,7 @@ namespace BrameRo.Helpers
         public static string WhichIsNewerDB()
         {
             DateTime remoteUploadDate = JSONHelper.ReadRemoteJSON().UploadDate;
-            if (!File.Exists(Globals.LocalDbJSONPath))
+            if (!File.Exists(Globals.LocalDbJSONPath) || !ApiHelper.CheckLocalFileExists())
             {
                 WriteNewJSON(remoteUploadDate);
                 return "remote";

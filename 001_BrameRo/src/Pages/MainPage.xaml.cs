@@ -82,9 +82,10 @@ namespace BrameRo.Pages
 
             catch
             {
-                // Any download or navigation failure is swallowed without a message; the busy
-                // indicator is cleared either way.
+                // A download or navigation failure is told as a failed show; the busy indicator is
+                // cleared either way.
                 BusyIndicator.IsRunning = false;
+                Plugin.Toast.CrossToastPopUp.Current.ShowToastError("Check your connection or try a different ShowCode");
             }
             finally 
             {
