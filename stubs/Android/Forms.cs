@@ -62,7 +62,8 @@ namespace Xamarin.Forms
         public override void OperationCompleted() => Interlocked.Decrement(ref operations);
 
         // Runs the input, then the work it posts, until each handler it started has finished or
-        // waits on the user.
+        // waits on the user. An operation may end on another thread after its last post, so a
+        // busy wait looks again every few milliseconds.
         public void Run(Action input, Func<bool> waitsOnUser)
         {
             var previous = Current;
@@ -70,9 +71,9 @@ namespace Xamarin.Forms
             try
             {
                 input();
-                while (queue.TryTake(out var work, Volatile.Read(ref operations) == 0 || waitsOnUser() ? 0 : Timeout.Infinite))
+                while (queue.TryTake(out var work, Volatile.Read(ref operations) == 0 || waitsOnUser() ? 0 : 10) || Volatile.Read(ref operations) != 0 && !waitsOnUser())
                 {
-                    work.Item1(work.Item2);
+                    work.Item1?.Invoke(work.Item2);
                 }
             }
             finally
