@@ -71,9 +71,17 @@ namespace Xamarin.Forms
             try
             {
                 input();
-                while (queue.TryTake(out var work, Volatile.Read(ref operations) == 0 || waitsOnUser() ? 0 : 10) || Volatile.Read(ref operations) != 0 && !waitsOnUser())
+                while (true)
                 {
-                    work.Item1?.Invoke(work.Item2);
+                    bool busy = Volatile.Read(ref operations) != 0 && !waitsOnUser();
+                    if (queue.TryTake(out var work, busy ? 10 : 0))
+                    {
+                        work.Item1(work.Item2);
+                    }
+                    else if (!busy)
+                    {
+                        break;
+                    }
                 }
             }
             finally
