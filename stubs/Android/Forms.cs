@@ -59,11 +59,16 @@ namespace Xamarin.Forms
 
         public override void Post(SendOrPostCallback d, object state) => queue.Add((d, state));
         public override void OperationStarted() => Interlocked.Increment(ref operations);
-        public override void OperationCompleted() => Interlocked.Decrement(ref operations);
+        // An operation may end on another thread after its last post; the empty post wakes Run to
+        // look again.
+        public override void OperationCompleted()
+        {
+            Interlocked.Decrement(ref operations);
+            Post(_ => { }, null);
+        }
 
         // Runs the input, then the work it posts, until each handler it started has finished or
-        // waits on the user. An operation may end on another thread after its last post, so a
-        // busy wait looks again every few milliseconds.
+        // waits on the user.
         public void Run(Action input, Func<bool> waitsOnUser)
         {
             var previous = Current;
@@ -71,17 +76,9 @@ namespace Xamarin.Forms
             try
             {
                 input();
-                while (true)
+                while (queue.TryTake(out var work, Volatile.Read(ref operations) == 0 || waitsOnUser() ? 0 : Timeout.Infinite))
                 {
-                    bool busy = Volatile.Read(ref operations) != 0 && !waitsOnUser();
-                    if (queue.TryTake(out var work, busy ? 10 : 0))
-                    {
-                        work.Item1(work.Item2);
-                    }
-                    else if (!busy)
-                    {
-                        break;
-                    }
+                    work.Item1(work.Item2);
                 }
             }
             finally
