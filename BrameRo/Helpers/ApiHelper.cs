@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading.Tasks;
 using BrameRo.Models;
@@ -65,7 +66,7 @@ namespace BrameRo.Helpers
                 // whichDBIsNewer == "local").
                 if (startWithLocalFile || isOnline && whichDBIsNewer == "local")
                 {   // Deserialize songs from the local database
-                    Globals.SongList = ProtobufHelpers.ReadSerializedFile<System.Collections.Generic.List<BrameRo.Models.OnlineSong>>(Globals.DefaultSongDbPath);
+                    Globals.SongList = ProtobufHelpers.ReadSerializedFile<List<OnlineSong>>(Globals.DefaultSongDbPath);
                     // A corrupt or unreadable local database gives a null song list.
                     return Globals.SongList != null;
                 }
@@ -114,7 +115,7 @@ namespace BrameRo.Helpers
                 {
                     await client.DownloadFileTaskAsync(Globals.RemoteDBFilePath, Globals.DefaultSongDbPath);
                 }
-                Globals.SongList = ProtobufHelpers.ReadSerializedFile<System.Collections.Generic.List<BrameRo.Models.OnlineSong>>(Globals.DefaultSongDbPath);
+                Globals.SongList = ProtobufHelpers.ReadSerializedFile<List<OnlineSong>>(Globals.DefaultSongDbPath);
                 return Globals.SongList != null;
             }
             catch
@@ -162,11 +163,10 @@ namespace BrameRo.Helpers
          */
         public static string WhichIsNewerDB(string HostIdentifier)
         {
-            string localDBJSONPath = Globals.LocalDbJSONPath;
             DateTime remoteUploadDate = JSONHelper.ReadRemoteJSON().UploadDate;
             // With no local JSON or no local database the remote date is saved first, and the
             // remote database is then treated as newer.
-            if (!File.Exists(localDBJSONPath) || !CheckLocalFileExists())
+            if (!File.Exists(Globals.LocalDbJSONPath) || !CheckLocalFileExists())
             {
                 JSONHelper.WriteNewJSON(remoteUploadDate);
                 return "remote";

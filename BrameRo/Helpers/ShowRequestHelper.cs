@@ -21,12 +21,12 @@ namespace BrameRo.Helpers
             }), Encoding.UTF8, "application/json");
 
             // Prepares the shared client before each post.
-            BrameRo.RestService.Instance.SetupNewRequest();
+            RestService.Instance.SetupNewRequest();
 
             HttpResponseMessage response = null;
             try
             {
-                response = await BrameRo.RestService.Instance.Client.PostAsync(Globals.SongShowRequestURI, content);
+                response = await RestService.Instance.Client.PostAsync(Globals.SongShowRequestURI, content);
 
             }
             catch (Exception e)
