@@ -34,31 +34,31 @@ namespace BrameRo.Pages {
 
             // The prompt is prefilled with the remembered name. -1 sets no length limit, and
             // Cancel returns null.
-            var ShowName = await DisplayPromptAsync("Song Request", "Singer's Name?", "OK", "Cancel", "Name", -1 , null, Globals.CustomUserSettings.ShowRequestName);
+            var SingerName = await DisplayPromptAsync("Song Request", "Singer's Name?", "OK", "Cancel", "Name", -1 , null, Globals.CustomUserSettings.ShowRequestName);
 
             // Both Cancel (null) and a blank OK stop the request. A name of only spaces still
             // passes.
-            if (ShowName == null || ShowName == "") {
+            if (SingerName == null || SingerName == "") {
                 CrossToastPopUp.Current.ShowToastError("Please Enter a Valid Singer Name", Plugin.Toast.Abstractions.ToastLength.Short);
                 return;
             }
 
             // Settings are saved only when the name changed, not on every request.
-            if (ShowName != Globals.CustomUserSettings.ShowRequestName) {
+            if (SingerName != Globals.CustomUserSettings.ShowRequestName) {
 
-                Globals.CustomUserSettings.ShowRequestName = ShowName;
+                Globals.CustomUserSettings.ShowRequestName = SingerName;
                 Globals.CustomUserSettings.SaveCustomUserSettings();
             }
 
             BusyIndicator.IsRunning = true;
 
-            bool Sucsess = await ShowRequestHelper.SubmitShowRequest(Song, ShowName);
+            bool Success = await ShowRequestHelper.SubmitShowRequest(Song, SingerName);
 
             BusyIndicator.IsRunning = false;
 
             
 
-            if (Sucsess) {
+            if (Success) {
 
                 CrossToastPopUp.Current.ShowToastMessage("Song Request Sent!", Plugin.Toast.Abstractions.ToastLength.Short);
 
@@ -68,7 +68,7 @@ namespace BrameRo.Pages {
 
             }
 
-            Console.WriteLine(String.Format("Song Request: {0}-{1}, Subitted?:{2}", Song.Artist, Song.Title, Sucsess));
+            Console.WriteLine(String.Format("Song Request: {0}-{1}, Subitted?:{2}", Song.Artist, Song.Title, Success));
         }
 
         void Lyrics_Clicked(object sender, EventArgs e) {
