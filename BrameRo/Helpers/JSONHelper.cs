@@ -53,24 +53,7 @@ namespace BrameRo.Helpers
         // Determines which file is newer: Return two options: local or remote
         public static string WhichIsNewerDB()
         {
-            DateTime remoteUploadDate = JSONHelper.ReadRemoteJSON().UploadDate;
-            if (!File.Exists(Globals.LocalDbJSONPath) || !ApiHelper.CheckLocalFileExists())
-            {
-                WriteNewJSON(remoteUploadDate);
-                return "remote";
-            }
-            else
-            {
-                DateTime localUploadDate = JSONHelper.ReadLocalJSON().UploadDate;
-                // Same rule as ApiHelper.WhichIsNewerDB: an equal date keeps the local copy.
-                if (localUploadDate >= remoteUploadDate)
-                {
-                    return "local";
-                }
-
-                WriteNewJSON(remoteUploadDate);
-                return "remote";
-            }
+            return ApiHelper.WhichIsNewerDB(Globals.CustomUserSettings.HostIdentifier);
         }
     }
 }
